@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroyOnCollision : MonoBehaviour
+{
+    void OnCollisionEnter2D (Collision2D other) 
+    {
+		Destroy(gameObject);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class ISmartObject : MonoBehaviour
+{
+    public abstract bool UseMe(Player thePlayer);
+}
