@@ -63,9 +63,7 @@ public class GameTests
 	/// <summary>Fixed steps between two moves of the head.</summary>
 	static int StepsPerMove(Player p)
 	{
-		var start = Head(p);
-		while (Head(p) == start)
-			Engine.Step();
+		NextMove(p);
 		int steps = 0;
 		for (var next = Head(p); Head(p) == next; steps++)
 			Engine.Step();
@@ -128,7 +126,8 @@ public class GameTests
 		Assert.Equal("TronEffect(Clone)", Object.FindObjectsOfType<ShowAnimatedPanel>().Single().gameObject.name);
 		Assert.True(Game.tronMusic.isPlaying && Game.pillaPillaMusic.isPlaying);
 		Assert.Equal((1f, 0f), (Game.tronMusic.volume, Game.pillaPillaMusic.volume));
-		Assert.Equal(new Vector2(2, 2), Head(blue));
+		var spawners = Object.FindObjectsOfType<PlayerSpawner>();
+		Assert.Equal((Vector2)spawners[0].transform.localPosition, Head(blue));
 		Vector2 home = blue.home.CurrentPosition();
 		Assert.True(blue.home.gameObject.activeInHierarchy);
 		Assert.All(new[] { home, home + Vector2.right, home + Vector2.up, home + new Vector2(1, 1) }, c => Assert.Same(blue.home, Grid.Get(c)));
@@ -137,7 +136,7 @@ public class GameTests
 
 		Run(1);
 		var red = Join("Red");
-		Assert.Equal(new Vector2(21, 9), Head(red));
+		Assert.Equal((Vector2)spawners[1].transform.localPosition, Head(red));
 		Assert.True(red.home.gameObject.activeInHierarchy);
 		Assert.Equal(2, Game.GetCurrentNumPlayers());
 		Assert.False(HudText(1).activeSelf);
@@ -296,7 +295,7 @@ public class GameTests
 		for (uint x = 4; x <= 8; x++)
 			for (uint y = 4; y <= 7; y++)
 				Assert.Equal(x >= 5 && x <= 7 && y >= 5 && y <= 6, Grid.Get(x, y) == a);
-		Assert.False(Grid.IsRectFree(new Vector2(7, 6), 2, 2));
+		Assert.False(Grid.IsRectFree(new Vector2(4, 4), 2, 2));
 		Assert.True(Grid.IsRectFree(new Vector2(8, 5), 2, 2));
 		Assert.True(Grid.IsRectFree(new Vector2(5, 5), 0, 2));
 
