@@ -111,8 +111,6 @@ namespace UnityEngine
 		{
 			if (!o)
 				return;
-			if (o is Transform t)
-				o = t.gameObject;
 			if (o is GameObject go) {
 				foreach (var c in go.components.ToArray())
 					Kill(c);
@@ -309,14 +307,13 @@ namespace UnityEngine
 
 		public Quaternion rotation { get => localRotation; set => localRotation = value; }
 
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 
-		public void Rotate(Vector3 eulers, Space relativeTo) =>
-			localRotation = relativeTo == Space.World ? Quaternion.Euler(eulers) * localRotation : localRotation * Quaternion.Euler(eulers);
+		/// <summary>About the world's axes, the one space the scripts use.</summary>
+		public void Rotate(Vector3 eulers, Space relativeTo) => localRotation = Quaternion.Euler(eulers) * localRotation;
 	}
 
-	public enum Space { World, Self }
+	public enum Space { World }
 
 	public class MonoBehaviour : Component
 	{
