@@ -107,8 +107,7 @@ public class GameTests
 		Vector2 home = p.home.CurrentPosition();
 		for (int i = 0; i < 2000 && !sound.isPlaying; i++) {
 			bool below = Head(p).x == home.x || Head(p).x == home.x + 1;
-			Engine.Axis(below ? p.yAxis : p.xAxis, 1);
-			Engine.Step();
+			Steer(below ? p.yAxis : p.xAxis, 1);
 		}
 		Assert.True(sound.isPlaying);
 	}
