@@ -29,6 +29,8 @@ public class GameManager : MonoBehaviour {
     /// One slot per player index from Constantes.Tags; true while that player may flip the mode.
     /// </summary>
     bool[] changeGameRequest = new bool[] {false, false, false, false};
+    // Own-home visits per player, so only the latest visit's revoke closes the window.
+    int[] changeGameVisits = new int[] {0, 0, 0, 0};
 	public FeedbackChangeGame playerHud;
     public TimeCounterController timer;
     public AudioSource tronMusic, pillaPillaMusic;
@@ -121,8 +123,7 @@ public class GameManager : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Each own-home visit starts a new revoke coroutine, so an earlier one can close the window
-	/// before the latest three seconds pass.
+	/// Each own-home visit starts a new revoke coroutine; only the latest one closes the window.
 	/// </summary>
 	public void AllowChangeGameType(string playerTag)
 	{
@@ -132,14 +133,15 @@ public class GameManager : MonoBehaviour {
 			changeGameRequest[index] = true;
 	        playerHud.ShowElementByTag(playerTag);
 			Debug.Log("Puedes cambiar de juego");
-			StartCoroutine(RevokeChangeGameType(index));
+			StartCoroutine(RevokeChangeGameType(index, ++changeGameVisits[index]));
 		}
 	}
 
-	IEnumerator RevokeChangeGameType(int playerIndex)
+	IEnumerator RevokeChangeGameType(int playerIndex, int visit)
 	{
 		yield return new WaitForSeconds(Constantes.TIME_CHANGE_GAME);
-		ChangeRevoked(playerIndex);
+		if(visit == changeGameVisits[playerIndex])
+			ChangeRevoked(playerIndex);
 	}
 
 	private void ChangeRevoked(int playerIndex)

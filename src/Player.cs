@@ -12,7 +12,7 @@ public class Player : MonoBehaviour {
 
     public HomeLogic home;
 
-    Direction _currentDirection;
+    Direction _currentDirection, _movedDirection;
     int _length;
     public uint initialTime;
     uint _time, _pendingTicks;
@@ -51,10 +51,10 @@ public class Player : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Ignores the same or opposite direction so the head can't turn back onto its own body.
+	/// Ignores the same direction, or the opposite of the last move, so the head can't turn back onto its own body.
 	/// </summary>
 	private void Movement(Direction newDir) {
-		if(newDir == _currentDirection || newDir == _currentDirection.reverseDirection()){
+		if(newDir == _currentDirection || newDir == _movedDirection.reverseDirection()){
 			return;
 		}
 
@@ -101,7 +101,7 @@ public class Player : MonoBehaviour {
 		_head.transform.localPosition = new Vector3(x, y, 0);
 		_tail = new Queue<PlayerTile>();
 		_pendingTicks = _time;
-		_currentDirection = dir;
+		_currentDirection = _movedDirection = dir;
 		// Uses initialLength instead of the length argument.
 		_length = initialLength;		
 	}
@@ -150,6 +150,7 @@ public class Player : MonoBehaviour {
             Vector3 headPreviousPositionAux = _head.transform.position;
 			if (CheckCanContinueMoving()) {
 				_head.MoveTo(NextPosition());
+				_movedDirection = _currentDirection;
 
 				// While growing, a new tile is put at the old head spot and the tail stays still
 				// this step.

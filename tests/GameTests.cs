@@ -164,6 +164,10 @@ public class GameTests
 		Assert.Equal((0f, 1f), NextMove(blue));
 		Steer(blue.xAxis, -1);
 		Assert.Equal((-1f, 0f), NextMove(blue));
+		// Two turns within one move can't end opposite to the last move.
+		Steer(blue.yAxis, 1);
+		Steer(blue.xAxis, 1);
+		Assert.Equal((0f, 1f), NextMove(blue));
 	}
 
 	[Fact]
@@ -196,7 +200,9 @@ public class GameTests
 		Assert.Equal(Constantes.Points.POINTS_WIN_MYHOME, Points(blue));
 		Assert.True(HudText(0).activeSelf);
 		Assert.Equal("My home, my rules", HudText(0).GetComponent<Text>().text);
-		Assert.Same(blue.home, Grid.Get(blue.home.CurrentPosition()));
+		// The jump may land under the cell the head has just entered, which the head then holds.
+		Vector2 home = blue.home.CurrentPosition();
+		Assert.All(new[] { home, home + Vector2.right, home + Vector2.up, home + new Vector2(1, 1) }.Where(c => c != Head(blue)), c => Assert.Same(blue.home, Grid.Get(c)));
 		Assert.Equal(new[] { "Home effect(Clone)", "Length up effect(Clone)" }, Effects().Order());
 		Assert.Equal((int)blue.initialTime + Constantes.DELTA_SPEED + 1, StepsPerMove(blue));
 	}
@@ -223,6 +229,10 @@ public class GameTests
 		Assert.Equal(Color.white, Game.timer.GetComponent<Text>().color);
 
 		Visit(blue, blue);
+		// Along its row, with the home off it, so no chance touch opens a new window.
+		Steer(blue.xAxis, 1);
+		NextMove(blue);
+		KeepOff(blue.home, (int)Head(blue).y);
 		Run(Constantes.TIME_CHANGE_GAME + 0.1f);
 		Assert.False(HudText(0).activeSelf);
 		Action(blue);
@@ -232,9 +242,14 @@ public class GameTests
 	[Fact]
 	public void RoundEndShowsTheRankingAndActionStartsAFreshRound()
 	{
-		Join("Blue");
+		var blue = Join("Blue");
 		var red = Join("Red");
-		Run(Constantes.TIME_GAMEPLAY + 1.5f);
+		Visit(blue, red);
+		// Homes kept off the heads' rows, so no chance touch changes the points or the HUD.
+		for (int i = 0; i < (Constantes.TIME_GAMEPLAY + 1.5f) / Engine.FixedStep; i++) {
+			KeepHomesOff();
+			Engine.Step();
+		}
 		Assert.False(Game.gameField.activeSelf);
 		Assert.True(Game.rankingPanel.activeSelf);
 		Assert.Equal(Game.ranking.OrderByDescending(r => r.Score), Game.ranking);
