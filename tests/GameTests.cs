@@ -17,10 +17,13 @@ public class GameTests
 	static GameManager Game => GameManager.instance;
 	static CollisionEngine Grid => CollisionEngine.Instance;
 
-	static void Run(float seconds)
+	static void Run(float seconds, bool keepHomesOff = false)
 	{
-		for (int i = 0; i < Math.Round(seconds / Engine.FixedStep); i++)
+		for (int i = 0; i < Math.Round(seconds / Engine.FixedStep); i++) {
+			if (keepHomesOff)
+				KeepHomesOff();
 			Engine.Step();
+		}
 	}
 
 	static void Steer(string axis, float value)
@@ -56,6 +59,13 @@ public class GameTests
 		while (Head(p) == from)
 			Engine.Step();
 		return (Head(p).x - from.x, Head(p).y - from.y);
+	}
+
+	/// <summary>The 2x2 cells the home covers.</summary>
+	static Vector2[] Cells(HomeLogic home)
+	{
+		Vector2 at = home.CurrentPosition();
+		return new[] { at, at + Vector2.right, at + Vector2.up, at + new Vector2(1, 1) };
 	}
 
 	static int Points(Player p) => Game.getPlayerPoints(p.tag);
@@ -127,9 +137,8 @@ public class GameTests
 		Assert.Equal((1f, 0f), (Game.tronMusic.volume, Game.pillaPillaMusic.volume));
 		var spawners = Object.FindObjectsOfType<PlayerSpawner>();
 		Assert.Equal((Vector2)spawners[0].transform.localPosition, Head(blue));
-		Vector2 home = blue.home.CurrentPosition();
 		Assert.True(blue.home.gameObject.activeInHierarchy);
-		Assert.All(new[] { home, home + Vector2.right, home + Vector2.up, home + new Vector2(1, 1) }, c => Assert.Same(blue.home, Grid.Get(c)));
+		Assert.All(Cells(blue.home), c => Assert.Same(blue.home, Grid.Get(c)));
 		Assert.Equal(new[] { "BluePlayer" }, Game.ranking.Select(r => r.Name));
 		Assert.False(HudText(0).activeSelf);
 
@@ -201,8 +210,7 @@ public class GameTests
 		Assert.True(HudText(0).activeSelf);
 		Assert.Equal("My home, my rules", HudText(0).GetComponent<Text>().text);
 		// The jump may land under the cell the head has just entered, which the head then holds.
-		Vector2 home = blue.home.CurrentPosition();
-		Assert.All(new[] { home, home + Vector2.right, home + Vector2.up, home + new Vector2(1, 1) }.Where(c => c != Head(blue)), c => Assert.Same(blue.home, Grid.Get(c)));
+		Assert.All(Cells(blue.home).Where(c => c != Head(blue)), c => Assert.Same(blue.home, Grid.Get(c)));
 		Assert.Equal(new[] { "Home effect(Clone)", "Length up effect(Clone)" }, Effects().Order());
 		Assert.Equal((int)blue.initialTime + Constantes.DELTA_SPEED + 1, StepsPerMove(blue));
 	}
@@ -246,10 +254,7 @@ public class GameTests
 		var red = Join("Red");
 		Visit(blue, red);
 		// Homes kept off the heads' rows, so no chance touch changes the points or the HUD.
-		for (int i = 0; i < (Constantes.TIME_GAMEPLAY + 1.5f) / Engine.FixedStep; i++) {
-			KeepHomesOff();
-			Engine.Step();
-		}
+		Run(Constantes.TIME_GAMEPLAY + 1.5f, keepHomesOff: true);
 		Assert.False(Game.gameField.activeSelf);
 		Assert.True(Game.rankingPanel.activeSelf);
 		Assert.Equal(Game.ranking.OrderByDescending(r => r.Score), Game.ranking);
