@@ -190,8 +190,7 @@ public class GameManager : MonoBehaviour {
 
     public void PlayGame(){
 		menuPanel.SetActive(false);
-        // Round length in seconds.
-        timer.LaunchCounter(60);
+        timer.LaunchCounter(Constantes.TIME_GAMEPLAY);
         Instantiate(TronEffect);
         
         if (tronMusic != null)

@@ -14,7 +14,7 @@ public class HomeLogic : MonoBehaviour
     /// </summary>
     private static readonly System.Random randomGenerator = new System.Random();
     private float lastMoveRandomTimestamp = 0.0f;
-    private const float delayBetweenRandomMoves = 10.0f; // En segundos
+    private const float delayBetweenRandomMoves = Constantes.TIME_BETWEEN_HOME_MOVEMENT; // En segundos
 
 
     public void OnEnable()
