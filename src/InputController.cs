@@ -155,18 +155,16 @@ public class InputController : MonoBehaviour
 		}
 	}
 
-	private void KeyboardInput(PlayerEvents ev, KeyCode up, KeyCode right, KeyCode down, KeyCode left, KeyCode action)
+	private void KeyboardInput(PlayerEvents ev, KeyCode up, KeyCode left, KeyCode down, KeyCode right, KeyCode action)
 	{
 		Direction dir = Direction.None;
-		// The right and left parameters are passed as the A and D keys but set West and East, so
-		// the mapping follows that order.
 		if (Input.GetKeyDown(up))
 			dir = Direction.North;		
-		if (Input.GetKeyDown(right))
+		if (Input.GetKeyDown(left))
 			dir = Direction.West;
 		if (Input.GetKeyDown(down))
 			dir = Direction.South;
-		if (Input.GetKeyDown(left))
+		if (Input.GetKeyDown(right))
 			dir = Direction.East;		
 		if (dir != Direction.None)
 			ev.Movement (dir);
