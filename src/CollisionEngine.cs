@@ -52,12 +52,12 @@ public class CollisionEngine : MonoBehaviour
 	/// </summary>
 	public bool IsRectFree(Vector2 bottomDown, uint width, uint height)
 	{
-		uint corner1X = (uint)bottomDown.x + width;
-		uint corner1Y = (uint)bottomDown.y + height;
+		uint endX = (uint)bottomDown.x + width;
+		uint endY = (uint)bottomDown.y + height;
 
-		for (uint i1 = (uint)bottomDown.x; i1 < corner1X; i1++) {
-			for (uint j1 = (uint)bottomDown.y; j1 < corner1Y; j1++) {
-				if (!IsFree(i1, j1)) {
+		for (uint x = (uint)bottomDown.x; x < endX; x++) {
+			for (uint y = (uint)bottomDown.y; y < endY; y++) {
+				if (!IsFree(x, y)) {
 					return false;
 				}
 			}
@@ -81,12 +81,12 @@ public class CollisionEngine : MonoBehaviour
 	/// </summary>
 	public bool RemoveRect(Vector2 bottomDown, uint width, uint height)
 	{
-		uint corner1X = (uint)bottomDown.x + width;
-		uint corner1Y = (uint)bottomDown.y + height;
+		uint endX = (uint)bottomDown.x + width;
+		uint endY = (uint)bottomDown.y + height;
 
-		for (uint i1 = (uint)bottomDown.x; i1 < corner1X; i1++) {
-			for (uint j1 = (uint)bottomDown.y; j1 < corner1Y; j1++) {
-				Remove(i1, j1);
+		for (uint x = (uint)bottomDown.x; x < endX; x++) {
+			for (uint y = (uint)bottomDown.y; y < endY; y++) {
+				Remove(x, y);
 			}
 		}
 
@@ -121,12 +121,12 @@ public class CollisionEngine : MonoBehaviour
 	/// </summary>
 	public bool PutRect(MonoBehaviour entity, Vector2 bottomDown, uint width, uint height)
 	{
-		uint corner1X = (uint)bottomDown.x + width;
-		uint corner1Y = (uint)bottomDown.y + height;
+		uint endX = (uint)bottomDown.x + width;
+		uint endY = (uint)bottomDown.y + height;
 
-		for (uint i1 = (uint)bottomDown.x; i1 < corner1X; i1++) {
-			for (uint j1 = (uint)bottomDown.y; j1 < corner1Y; j1++) {
-				Put(entity, i1, j1);
+		for (uint x = (uint)bottomDown.x; x < endX; x++) {
+			for (uint y = (uint)bottomDown.y; y < endY; y++) {
+				Put(entity, x, y);
 			}
 		}
 

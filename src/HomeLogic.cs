@@ -44,9 +44,7 @@ public class HomeLogic : MonoBehaviour
 
         // Retries until a free square is found; on a full grid this never ends.
         do{
-            uint rX_2 = (uint)randomGenerator.Next(0, (int)engine.tamX - 1);
-            uint rY_2 = (uint)randomGenerator.Next(0, (int)engine.tamY - 1);
-            position = new Vector2(rX_2, rY_2);
+            position = new Vector2(randomGenerator.Next(0, (int)engine.tamX - 1), randomGenerator.Next(0, (int)engine.tamY - 1));
         }while(!engine.IsRectFree(this.position, 2, 2));
 
         engine.PutRect(this, position, 2, 2);

@@ -147,7 +147,7 @@ public class Player : MonoBehaviour {
 			_pendingTicks = _time;
 			Vector2 headPreviousPosition = _head.CurrentPosition();
 
-            Vector3 headPreviousPositionAux = _head.transform.position;
+            Vector3 headPreviousWorldPosition = _head.transform.position;
 			if (CheckCanContinueMoving()) {
 				_head.MoveTo(NextPosition());
 				_movedDirection = _currentDirection;
@@ -155,7 +155,7 @@ public class Player : MonoBehaviour {
 				// While growing, a new tile is put at the old head spot and the tail stays still
 				// this step.
 				if (_length > _tail.Count) {
-    				PlayerTile temp = Instantiate(bodyPrefab, headPreviousPositionAux, bodyPrefab.transform.rotation, transform);
+    				PlayerTile temp = Instantiate(bodyPrefab, headPreviousWorldPosition, bodyPrefab.transform.rotation, transform);
 					temp.player = this;
 					_tail.Enqueue(temp);
 					return;
