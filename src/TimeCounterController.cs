@@ -46,7 +46,7 @@ public class TimeCounterController : MonoBehaviour
         // For example, 125 gives 02:05.
         int minutes = time / 60;
         int seconds = time % 60;
-        label.text = "" + minutes.ToString("D2") + ":" + seconds.ToString("D2");
+        label.text = minutes.ToString("D2") + ":" + seconds.ToString("D2");
     }
 
 }
